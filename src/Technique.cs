@@ -11,7 +11,7 @@ namespace SiegeSong
     public class Technique : MonoBehaviour
     {
         public int ID;
-        public Equipable Weapon;
+        public Weapon Weapon;
         public string FriendlyName;
         public EquipableArea EquipSlots;
 

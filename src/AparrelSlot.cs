@@ -1,0 +1,9 @@
+namespace SiegeSong
+{
+    /// <summary>
+    /// The piece of apparel a blow lands on.
+    /// </summary>
+    public enum AparrelSlot
+    {
+    }
+}

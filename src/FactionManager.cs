@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace SiegeSong
+{
+    /// <summary>
+    /// The factions an actor belongs to.
+    /// </summary>
+    public class FactionManager : MonoBehaviour
+    {
+    }
+}
