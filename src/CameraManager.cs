@@ -125,17 +125,8 @@ namespace SiegeSong
             }
         }
 
-        /// <summary>
-        /// The first block and the second block both add a step, so one call can move zoom up by
-        /// two steps before the clamp to maxZoom.
-        /// </summary>
         public void ZoomOut(bool request = true)
         {
-            if (!FirstPersonActive)
-            {
-                zoom += zoomStep;
-            }
-
             if (!FirstPersonActive)
             {
                 if (zoom + zoomStep < maxZoom)
@@ -185,7 +176,7 @@ namespace SiegeSong
                 if (!FirstPersonActive)
                     ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(Vector3.up), amount * speedX * Time.deltaTime);
 
-                Vector3 newEulerRotation = ActiveCamera.transform.eulerAngles.DirectionTo(CameraTarget.position);
+                Vector3 newEulerRotation = ActiveCamera.transform.position.DirectionTo(CameraTarget.position);
 
                 ActiveCamera.transform.eulerAngles = newEulerRotation;
                 CameraX += newHorizontalAmount;
@@ -203,7 +194,7 @@ namespace SiegeSong
                 {
                     ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(Vector3.right), amount * speedY * Time.deltaTime);
 
-                    Vector3 newEulerRotation = ActiveCamera.transform.eulerAngles.DirectionTo(CameraTarget.position);
+                    Vector3 newEulerRotation = ActiveCamera.transform.position.DirectionTo(CameraTarget.position);
 
                     ActiveCamera.transform.eulerAngles = newEulerRotation;
                 }
@@ -259,17 +250,17 @@ namespace SiegeSong
                     break;
                 case 4:
                 default:
-                    // Indexes above 3 plus the AutoMounts count map into StationMounts past the
-                    // auto mounts.
-                    if(activeCameraIndex - 3 > AutoMounts.Count)
+                    // Index 4 + k is AutoMounts[k]; past the auto mounts it runs on into
+                    // StationMounts.
+                    if(activeCameraIndex - 4 >= AutoMounts.Count)
                     {
-                        lerpTargetPosition = StationMounts[activeCameraIndex - 3 - AutoMounts.Count].position;
-                        ActiveMount = StationMounts[activeCameraIndex - 3 - AutoMounts.Count];
+                        lerpTargetPosition = StationMounts[activeCameraIndex - 4 - AutoMounts.Count].position;
+                        ActiveMount = StationMounts[activeCameraIndex - 4 - AutoMounts.Count];
                     }
                     else
                     {
-                        lerpTargetPosition = StationMounts[activeCameraIndex - 3].position;
-                        ActiveMount = StationMounts[activeCameraIndex - 3];
+                        lerpTargetPosition = AutoMounts[activeCameraIndex - 4].position;
+                        ActiveMount = AutoMounts[activeCameraIndex - 4];
                     }
                     break;
             }

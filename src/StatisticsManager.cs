@@ -82,7 +82,7 @@ namespace SiegeSong
                     damage = (int)(fullProtectionMultiplier * (baseDamage + (momentum * momentumToDamageMultiplier)));
 
                     // Full protection can never kill; at most it leaves 1 health.
-                    if (damage > Stats.Health)
+                    if (damage >= Stats.Health)
                         damage = Stats.Health - 1;
 
                     break;
@@ -163,13 +163,10 @@ namespace SiegeSong
         }
 
         /// <summary>
-        /// Same rules as ExpendStamina, but here the HUD is refreshed before the change, so it
-        /// shows the old value until the next refresh.
+        /// Same rules as ExpendStamina.
         /// </summary>
         public void ExpendMagic(int amount, bool increment = false)
         {
-            updateStatusUI();
-
             if (!increment)
             {
                 if (Stats.Magic > amount)
@@ -189,6 +186,8 @@ namespace SiegeSong
                     Stats.MagicTemporarilyRemovedIncrements.Add((int)amount);
                 }
             }
+
+            updateStatusUI();
         }
 
         /// <summary>
