@@ -159,8 +159,7 @@ namespace SiegeSong
             {
                 Motor.RotateToDirection(ActiveMount.eulerAngles);
                 ActiveMount.RotateAround(CameraTarget.position, Vector3.up, -CameraX);
-                ActiveCamera.transform.rotation.SetLookRotation(CameraTarget.position);
-                ActiveCamera.transform.rotation = Quaternion.Euler(-ActiveCamera.transform.rotation.x, ActiveCamera.transform.rotation.y, ActiveCamera.transform.rotation.z);
+                ActiveCamera.transform.rotation = Quaternion.LookRotation(CameraTarget.position - ActiveCamera.transform.position);
                 CameraX = 0;
             }
         }
@@ -206,17 +205,20 @@ namespace SiegeSong
         {
             // Reset Current Mount Rotation
             CameraX = 0;
-            // CameraX and CameraY are zeroed before the counter-rotations, so those rotations turn
-            // by zero degrees.
-            CameraY = 0;
 
             if (FirstPersonActive)
             {
+                // In first person the pitch never turned the camera, so there is none to undo.
+                CameraY = 0;
                 ActiveCamera.transform.Rotate(-Vector3.right, -CameraY);
                 FirstPersonActive = false;
             }
             else
-                ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), -CameraY);
+            {
+                // Turns back the orbit's pitch before it is zeroed.
+                ActiveCamera.transform.RotateAround(CameraTarget.position, ActiveCamera.transform.TransformDirection(-Vector3.right), CameraY);
+                CameraY = 0;
+            }
 
             // The index wraps to 0 after the last mount, giving first person, then right, center,
             // left, and then each extra mount.

@@ -149,11 +149,12 @@ namespace SiegeSong
         }
 
         /// <summary>
-        /// Adds value degrees to the current yaw each call, with no frame-time scaling.
+        /// Adds value degrees to the current yaw each call, with no frame-time scaling; its sign
+        /// picks the turn animation.
         /// </summary>
         public void Rotate(float value)
         {
-            RotateToDirection(new Vector3(gameObject.transform.eulerAngles.x, gameObject.transform.eulerAngles.y + value, gameObject.transform.eulerAngles.z));
+            RotateToDirection(new Vector3(value, gameObject.transform.eulerAngles.y + value, gameObject.transform.eulerAngles.z));
         }
 
         /// <summary>

@@ -81,9 +81,10 @@ namespace SiegeSong
 
                     damage = (int)(fullProtectionMultiplier * (baseDamage + (momentum * momentumToDamageMultiplier)));
 
-                    // Full protection can never kill; at most it leaves 1 health.
+                    // Full protection can never kill; it leaves at least 1 health, and below that
+                    // it deals none.
                     if (damage >= Stats.Health)
-                        damage = Stats.Health - 1;
+                        damage = Stats.Health > 1 ? Stats.Health - 1 : 0;
 
                     break;
             }
@@ -274,7 +275,7 @@ namespace SiegeSong
 
                 updateStatusUI();
             }
-            if(Stats.CanHealS && Stats.Stamina < Stats.MaxStamina)
+            if(Stats.CanHealS && Stats.Stamina != Stats.MaxStamina)
             {
                 if (Stats.Stamina < Stats.MaxStamina)
                     Stats.Stamina += Stats.StaminaRecoveryRate;
@@ -283,7 +284,7 @@ namespace SiegeSong
 
                 updateStatusUI();
             }
-            if(Stats.CanHealM && Stats.Magic < Stats.MaxMagic)
+            if(Stats.CanHealM && Stats.Magic != Stats.MaxMagic)
             {
                 if (Stats.Magic < Stats.MaxMagic)
                     Stats.Magic += Stats.MagicRecoveryRate;

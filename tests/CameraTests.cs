@@ -22,6 +22,13 @@ namespace Tests
 
             Player.position = new Vector3(5, 0, 0);
             Near(Cameras.RightMount.position, camera.position);
+
+            Cameras.SwitchCamera();
+            Scene.Frames(200);
+            Cameras.RotateVertical(-1);
+            Cameras.SwitchCamera();
+            Near(Cameras.CenterMount.position, Cameras.lerpStartPosition);
+            Assert.Equal(0, Cameras.CameraY);
         }
 
         [Fact]
@@ -107,6 +114,7 @@ namespace Tests
             Cameras.RealignCamera(true);
             Assert.Equal(30, Player.eulerAngles.y, 2);
             Assert.Equal(0, Cameras.CameraX);
+            Near((target - camera.position) / Vector3.Distance(camera.position, target), camera.rotation * Vector3.forward);
         }
 
         [Fact]

@@ -67,6 +67,10 @@ namespace Tests
             hit(ProtectionLevel.Full);
             Assert.Equal(1, Stats.Health);
             Assert.True(Stats.Alive);
+
+            Stats.Health = 0.5f;
+            hit(ProtectionLevel.Full);
+            Assert.Equal(0.5f, Stats.Health);
         }
 
         [Fact]

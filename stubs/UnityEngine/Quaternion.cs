@@ -61,11 +61,6 @@ namespace UnityEngine
             return from(N.Quaternion.Inverse(rotation.numerics));
         }
 
-        public void SetLookRotation(Vector3 view)
-        {
-            this = LookRotation(view);
-        }
-
         /// <summary>
         /// Read back from where the rotation sends forward, right and up; each angle in 0..360.
         /// </summary>
