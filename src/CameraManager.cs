@@ -159,7 +159,7 @@ namespace SiegeSong
             {
                 Motor.RotateToDirection(ActiveMount.eulerAngles);
                 ActiveMount.RotateAround(CameraTarget.position, Vector3.up, -CameraX);
-                ActiveCamera.transform.rotation = Quaternion.LookRotation(CameraTarget.position - ActiveCamera.transform.position);
+                ActiveCamera.transform.eulerAngles = ActiveCamera.transform.position.DirectionTo(CameraTarget.position);
                 CameraX = 0;
             }
         }
