@@ -179,12 +179,12 @@ namespace SiegeSong
             {
                 if (amount < 0)
                 {
-                    if (Stats.MagicTemporarilyRemovedIncrements.Contains((int)-amount))
-                        Stats.MagicTemporarilyRemovedIncrements.Remove((int)-amount);
+                    if (Stats.MagicTemporarilyRemovedIncrements.Contains(-amount))
+                        Stats.MagicTemporarilyRemovedIncrements.Remove(-amount);
                 }
                 else
                 {
-                    Stats.MagicTemporarilyRemovedIncrements.Add((int)amount);
+                    Stats.MagicTemporarilyRemovedIncrements.Add(amount);
                 }
             }
 
