@@ -37,8 +37,7 @@ namespace SiegeSong
         /// </summary>
         public void ReceiveStagger(bool canHitUnbalance = true)
         {
-            // Single & on bools evaluates both sides; the result matches &&.
-            if (Stats.OffBalance & canHitUnbalance)
+            if (Stats.OffBalance && canHitUnbalance)
                 Stats.Fallen = true;
 
             if(Stats.Staggered)
